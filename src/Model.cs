@@ -72,6 +72,47 @@ namespace ModelXML
 
     }
     [Serializable]
+    public class Ponto3D
+    {
+        public float x;
+        public float y;
+        public float z;
+
+        public Ponto3D()
+        {
+
+        }
+        public Ponto3D(float x, float y, float z)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+        }
+
+    }
+
+    [Serializable]
+    public class Ponto4D
+    {
+        public float x;
+        public float y;
+        public float z;
+        public float w;
+
+        public Ponto4D()
+        {
+
+        }
+        public Ponto4D(float x, float y, float z, float w)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+            this.w = w;
+        }
+
+    }
+    [Serializable]
     public class AnimationInfo
     {
         public string AnimationName;
