@@ -236,7 +236,7 @@ namespace ModelXML
         {
             if(File.Exists(name))
             {
-                FileStream fs = File.Open(name, FileMode.Open);
+                using FileStream fs = File.Open(name, FileMode.Open);
                 System.Xml.Serialization.XmlSerializer xs = new System.Xml.Serialization.XmlSerializer(typeof(Cena));
                 object obj = xs.Deserialize(fs);
                 fs.Close();
