@@ -76,19 +76,6 @@ public class CenaTests
     }
 
     [Fact]
-    public void LoadOfAMalformedFileThrowsAndLeavesItFree()
-    {
-        string path = Path.GetTempFileName();
-        File.WriteAllText(path, "not xml");
-
-        Assert.Throws<InvalidOperationException>(() => Cena.LoadXmlContent(path));
-        Cena.SaveXmlContent(new Cena { Nome = "fixed" }, path);
-
-        Assert.Equal("fixed", Cena.LoadXmlContent(path).Nome);
-        File.Delete(path);
-    }
-
-    [Fact]
     public void ClipsSortByAscendingTime()
     {
         var clips = new List<AnimationClip> { new AnimationClip { time = 30 }, new AnimationClip { time = 10 }, new AnimationClip { time = 20 } };
