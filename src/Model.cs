@@ -244,7 +244,7 @@ namespace ModelXML
             }
             else
             {
-     throw new Exception("Arquivo nao encontrado");
+                throw new Exception("Arquivo nao encontrado");
             }
             
         }
